@@ -51,8 +51,8 @@ public class GameBase : MonoBehaviour
     private int[] spawnWeight;
 
     /// <summary>
-    /// Counts down from the given time to 0, and the lerp goes from the old colours to the new ones
-    /// as it falls.
+    /// Falls from 1 to 0 over transTime seconds, and the lerp goes from the old colours to the new
+    /// ones as it falls.
     /// </summary>
     private float transEnv; //環境変化時間（1で変化開始）
     private float transTime;
@@ -140,10 +140,8 @@ public class GameBase : MonoBehaviour
             {
                 worldlight.color = Color.Lerp(transColorF.LightColor, transColorT.LightColor, 1f - transEnv);
                 background.color = Color.Lerp(transColorF.BGColor, transColorT.BGColor, 1f - transEnv);
-                // transTime is never assigned in the code shown, so it stays 0: transEnv does not
-                // fall and transColorF is replaced right away.
-                transEnv -= transTime * Time.deltaTime;
-                if (transTime <= 0)
+                transEnv -= Time.deltaTime / transTime;
+                if (transEnv <= 0)
                 {
                     transColorF = transColorT;
                 }
@@ -209,7 +207,8 @@ public class GameBase : MonoBehaviour
 
     public void ChangeEnvironment(Environments env, float time = 1f)
     {
-        transEnv = time;
+        transEnv = 1f;
+        transTime = time;
         transColorT = env;
     }
 

@@ -275,7 +275,7 @@ public class MiddleBossPhase001 : PhaseBase
                 case 2:
                     bullets.Add(Instantiate(musicNotesBullet, new Vector2(-25, -25), new Quaternion(0, 0, 0, 0)));
                     bullets[i].GetComponent<MusicNotesBullet>().speed =
-                        new Vector2(-0.03f / Mathf.Sqrt(2), -0.03f / Mathf.Sqrt(2));
+                        new Vector2(0.03f / Mathf.Sqrt(2), 0.03f / Mathf.Sqrt(2));
                     break;
                 case 3:
                     bullets.Add(Instantiate(musicNotesBullet, new Vector2(-25, 25), new Quaternion(0, 0, 0, 0)));

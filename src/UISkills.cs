@@ -137,19 +137,19 @@ public class UISkillItem : MonoBehaviour
                     // Marking the item unlocked through the parent panel updates its look before
                     // the save is written.
                     transform.parent.gameObject.GetComponent<UISkills>().attach(skill, 1, 0);
-                    // These levels are stored without the minus one used when raising a level.
+                    // Each level is stored as the factory parameter minus one, as when raising a level.
                     SkillItem[] items =
                         new SkillItem[]
                         {
                             //各スキルのオブジェクトを作る
-                            new SkillItem(SkillFactory.SkillKind.NormalDash, new SaveManager().Load().skillData[0].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.NormalDash).Params[0]),
-                            new SkillItem(SkillFactory.SkillKind.BombDash, new SaveManager().Load().skillData[1].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.BombDash).Params[0]),
-                            new SkillItem(SkillFactory.SkillKind.ShotTrackingBullet, new SaveManager().Load().skillData[2].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.ShotTrackingBullet).Params[0]),
-                            new SkillItem(SkillFactory.SkillKind.ShotSteaightBullet, new SaveManager().Load().skillData[3].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.ShotSteaightBullet).Params[0]),
-                            new SkillItem(SkillFactory.SkillKind.ShotMagic1Bullet, new SaveManager().Load().skillData[4].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.ShotMagic1Bullet).Params[0]),
-                            new SkillItem(SkillFactory.SkillKind.ShotFanBullet, new SaveManager().Load().skillData[5].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.ShotFanBullet).Params[0]),
-                            new SkillItem(SkillFactory.SkillKind.NotGasterBraster, new SaveManager().Load().skillData[6].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.NotGasterBraster).Params[0]),
-                            new SkillItem(SkillFactory.SkillKind.DualNotGasterBraster, new SaveManager().Load().skillData[7].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.DualNotGasterBraster).Params[0])
+                            new SkillItem(SkillFactory.SkillKind.NormalDash, new SaveManager().Load().skillData[0].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.NormalDash).Params[0] - 1),
+                            new SkillItem(SkillFactory.SkillKind.BombDash, new SaveManager().Load().skillData[1].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.BombDash).Params[0] - 1),
+                            new SkillItem(SkillFactory.SkillKind.ShotTrackingBullet, new SaveManager().Load().skillData[2].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.ShotTrackingBullet).Params[0] - 1),
+                            new SkillItem(SkillFactory.SkillKind.ShotSteaightBullet, new SaveManager().Load().skillData[3].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.ShotSteaightBullet).Params[0] - 1),
+                            new SkillItem(SkillFactory.SkillKind.ShotMagic1Bullet, new SaveManager().Load().skillData[4].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.ShotMagic1Bullet).Params[0] - 1),
+                            new SkillItem(SkillFactory.SkillKind.ShotFanBullet, new SaveManager().Load().skillData[5].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.ShotFanBullet).Params[0] - 1),
+                            new SkillItem(SkillFactory.SkillKind.NotGasterBraster, new SaveManager().Load().skillData[6].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.NotGasterBraster).Params[0] - 1),
+                            new SkillItem(SkillFactory.SkillKind.DualNotGasterBraster, new SaveManager().Load().skillData[7].enabled, (int)new SkillFactory().Create(SkillFactory.SkillKind.DualNotGasterBraster).Params[0] - 1)
                         };
                     // Setting enabled to 1 is what makes the skill load as unlocked; the array
                     // order must match the enum order minus one.

@@ -75,7 +75,8 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     private void UseSkill(Skill skill)
     {
-        int level = skill._Skill == SkillFactory.SkillKind.none ? 0 : (int)skill.Params[0];
+        if (skill._Skill == SkillFactory.SkillKind.none) return;
+        int level = (int)skill.Params[0];
         switch (skill._Skill)
         {
             case SkillFactory.SkillKind.NormalDash:

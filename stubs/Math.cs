@@ -200,8 +200,5 @@ namespace UnityEngine
             this.center = center;
             this.size = size;
         }
-
-        public Vector3 min => center - size / 2;
-        public Vector3 max => center + size / 2;
     }
 }

@@ -40,13 +40,13 @@ namespace UnityEngine
             return new Vector3(v.x * c - v.y * s, v.x * s + v.y * c, v.z);
         }
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = Turn(angle, new Vector3(p.x * localScale.x, p.y * localScale.y, p.z)) + localPosition;
             return parent == null ? v : parent.TransformPoint(v);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = Turn(-angle, (parent == null ? p : parent.InverseTransformPoint(p)) - localPosition);
             return new Vector3(v.x / localScale.x, v.y / localScale.y, v.z);

@@ -108,4 +108,21 @@ public class EnemyTests
         Assert.Equal(2, enemies.Length);
         Assert.All(enemies, e => Assert.Same(World.Player, e.GetComponent<TestEnemy>().targetPlayer));
     }
+
+    [Fact]
+    public void DamageLineEasesDownAndBackUp()
+    {
+        World.Open("Game");
+        NormalDamageLine line = World.Spawn("NormalDamageLine", 0, 15).GetComponent<NormalDamageLine>();
+        line.StartCoroutine(line.Mode02(-0.08f, 3, 0, 12));
+        Assert.Equal(10, line.transform.position.y, 0.1f);
+        Engine.Run(1.5f);
+        Assert.Equal(0, line.transform.position.y, 0.3f);
+        Engine.Run(1.5f);
+        Assert.Equal(-10, line.transform.position.y, 0.1f);
+        Engine.Run(1.5f);
+        Assert.Equal(-10 + 20 * 0.25f, line.transform.position.y, 0.3f);
+        Engine.Run(1.6f);
+        Assert.True(line == null);
+    }
 }

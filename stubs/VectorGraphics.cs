@@ -22,7 +22,6 @@ namespace Unity.VectorGraphics
     public struct BezierContour
     {
         public BezierPathSegment[] Segments;
-        public bool Closed;
     }
 
     public class Stroke
@@ -110,11 +109,10 @@ namespace Unity.VectorGraphics
                 foreach (BezierContour contour in shape.Contours)
                 {
                     BezierPathSegment[] s = contour.Segments;
-                    int count = contour.Closed ? s.Length : s.Length - 1;
                     var points = new List<Vector2> { s[0].P0 };
-                    for (int i = 0; i < count; i++)
+                    for (int i = 0; i + 1 < s.Length; i++)
                     {
-                        Vector2 end = s[(i + 1) % s.Length].P0;
+                        Vector2 end = s[i + 1].P0;
                         float length = (s[i].P1 - s[i].P0).magnitude + (s[i].P2 - s[i].P1).magnitude + (end - s[i].P2).magnitude;
                         int n = Math.Max(1, (int)Math.Ceiling(length / options.StepDistance));
                         for (int j = 1; j <= n; j++) points.Add(Cubic(s[i].P0, s[i].P1, s[i].P2, end, j / (float)n));

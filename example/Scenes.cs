@@ -95,8 +95,9 @@ public static class Scenes
 
         p["NotGasterBraster"] = Engine.Prefab("NotGasterBraster");
         p["NotGasterBraster"].AddComponent<LineRenderer>();
-        p["NotGasterBraster"].With<BoxCollider2D>("enabled", false);
-        p["NotGasterBraster"].With<NotGasterBraster>("enemyColor", enemyColor, "playerColor", playerColor, "damage", 0.1f);
+        // The beam's collider is 100 long along its up, so it is offset to lie wholly in front of the firer.
+        p["NotGasterBraster"].With<BoxCollider2D>("enabled", false, "offset", new Vector2(0, 50));
+        p["NotGasterBraster"].With<NotGasterBraster>("enemyColor", enemyColor, "playerColor", playerColor, "damage", 0.1f, "bold", 2f);
 
         var line = p["NormalDamageLine"] = Engine.Prefab("NormalDamageLine");
         Child(line, "LineL").AddComponent<SpriteRenderer>();
@@ -139,8 +140,6 @@ public static class Scenes
     {
         BuildPrefabs();
         var p = Prefabs;
-        // Made first, so that a phase sees its time run out before GameBase starts the next one.
-        var stageObject = stage == null ? null : new GameObject(stage);
         MakeCamera();
 
         var light = new GameObject("WorldLight").AddComponent<Light2D>();
@@ -221,7 +220,7 @@ public static class Scenes
             Wall("WallBottom", 0, -12.25f, 39.9f - bold, bold), Wall("WallLeft", -19.95f, 0, bold, 24.5f + bold)
         });
 
-        if (stageObject != null) AddStage(stageObject, player);
+        if (stage != null) AddStage(new GameObject(stage), player);
     }
 
     static void AddStage(GameObject stage, GameObject player)

@@ -109,6 +109,14 @@ public class GameBase : MonoBehaviour
     {
         if (startFlag)
         {
+            // Checked before PhaseTime is lowered, so a phase script's Update sees the time run out
+            // first and ends the phase itself; without one it ends here a frame later. NextPhase
+            // resets it to PhaseTimer, so it fires once per phase.
+            if (PhaseTime <= 0)
+            {
+                OnEndPhase();
+            }
+
             GameTime += Time.deltaTime;
             PhaseTime -= Time.deltaTime;
 
@@ -122,13 +130,6 @@ public class GameBase : MonoBehaviour
                 UI.SetTimerText($"Phase {Phase} - {(int)(PhaseTime + 1) / 60}:{(sec < 10 ? $"0{sec}" : sec.ToString())}");
                 UI.SetProgBar((PhaseTimer - PhaseTime) / PhaseTimer);
                 UI.scoreTex.text = $"{score}";
-
-                if (PhaseTime <= 0)
-                {
-                    // Called every frame while PhaseTime is 0 or less; NextPhase resets it to
-                    // PhaseTimer, so it fires once per phase.
-                    OnEndPhase();
-                }
 
                 if (!BGM.isPlaying)
                 {

@@ -23,10 +23,9 @@ public class NormalBullet : MonoBehaviour
     {
         startMyRotate = this.transform.eulerAngles.z;
         Destroy(gameObject, 5f);
-        // GameObject.Find matches names exactly, so the lowercase "(clone)" differs from the
-        // "(Clone)" suffix Unity gives instances.
+        // The danmaku's aim object and its copy, which Instantiate names with "(Clone)".
         Destroy(GameObject.Find("normalBullet"));
-        Destroy(GameObject.Find("normalBullet(clone)"));
+        Destroy(GameObject.Find("normalBullet(Clone)"));
 
         if(targetType == "Player")
         {

@@ -23,8 +23,7 @@ public class PhaseBase : MonoBehaviour
     {
         // Serialized copy only, so the remaining time shows in the Inspector.
         timer = Gamebase.PhaseTime;
-        // Checked every frame, so while PhaseTime stays at or below zero End and OnEndPhase repeat
-        // each frame.
+        // Checked every frame; OnEndPhase sets PhaseTime back, so End runs once per phase.
         if (Gamebase.PhaseTime <= 0)
         {
             End();

@@ -11,4 +11,15 @@ public class Player : MonoBehaviour
     {
         health -= DMG;
     }
+
+    /// <summary>
+    /// An enemy's body, its hurt trigger, does its ObjectBase's damage to the player it touches.
+    /// </summary>
+    void OnTriggerEnter2D(Collider2D collider2D)
+    {
+        if (collider2D.gameObject.GetComponent<ObjectBase>())
+        {
+            Hurt(collider2D.gameObject.GetComponent<ObjectBase>().damage);
+        }
+    }
 }

@@ -16,6 +16,7 @@ public class PlayerController : MonoBehaviour
     [SerializeField] private GameObject notGasterBrasterPrefab;
 
     private GameObject mouseObject;
+    private WallSizeController walls;
     private GameObject sword;
     private bool skillsSet;
     private Vector3 aimPoint;
@@ -27,6 +28,7 @@ public class PlayerController : MonoBehaviour
     void Start()
     {
         mouseObject = GameObject.Find("MouseObject");
+        walls = GameObject.Find("Walls").GetComponent<WallSizeController>();
     }
 
     void Update()
@@ -37,6 +39,10 @@ public class PlayerController : MonoBehaviour
         if (Input.GetKey(KeyCode.A)) move -= new Vector3(1, 0);
         if (Input.GetKey(KeyCode.D)) move += new Vector3(1, 0);
         transform.position += move.normalized * speed * Time.deltaTime;
+        // Kept inside the walls as TestEnemy keeps enemies, read each frame since the walls move.
+        Vector2 inner = walls.wallSize / 2 - new Vector2(1, 1) * (walls.bold / 2 + transform.localScale.x / 2);
+        transform.position = new Vector3(Mathf.Clamp(transform.position.x, walls.wallPostion.x - inner.x, walls.wallPostion.x + inner.x),
+            Mathf.Clamp(transform.position.y, walls.wallPostion.y - inner.y, walls.wallPostion.y + inner.y));
 
         Vector3 mouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         aimPoint = new Vector3(mouse.x, mouse.y);
@@ -63,10 +69,15 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Called when the run starts; before it the skill keys do nothing.
+    /// Called when the run starts; before it the skill keys do nothing. Each equipped slot takes its
+    /// level from the SkillFactory, which the shop raises.
     /// </summary>
     public void SetSkills()
     {
+        foreach (Skill skill in Skills)
+        {
+            if (skill._Skill != SkillFactory.SkillKind.none) skill.Params = new SkillFactory().Create(skill._Skill).Params;
+        }
         skillsSet = true;
     }
 
@@ -142,11 +153,15 @@ public class PlayerController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A weaving bullet turns from its heading to rotateSpeed / 2 beside it and back, so it is fired
+    /// rotateSpeed / 4 short of the aim for the weave to centre on it.
+    /// </summary>
     private IEnumerator Shoot(int count, string moveMode, float rotateSpeed)
     {
         for (int i = 0; i < count; i++)
         {
-            Fire(aimAngle, moveMode).rotateSpeed = rotateSpeed;
+            Fire(aimAngle - rotateSpeed / 4, moveMode).rotateSpeed = rotateSpeed;
             yield return new WaitForSeconds(0.1f);
         }
     }
@@ -166,6 +181,5 @@ public class PlayerController : MonoBehaviour
         beam.transform.Translate(side, 0, 0);
         beam.targetType = "Enemy";
         beam.damage = level;
-        beam.bold = 2;
     }
 }

@@ -137,21 +137,25 @@ namespace UnityEngine
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
-        /// <summary>Hue, saturation and value from 0 to 1; the hue wraps.</summary>
+        /// <summary>Hue, saturation and value from 0 to 1, and so is each part of the colour; a hue more
+        /// than a sixth outside that range gives black.</summary>
         public static Color HSVToRGB(float H, float S, float V)
         {
-            float h = (H - (float)Math.Floor(H)) * 6;
-            int sector = (int)h % 6;
-            float f = h - (int)h, p = V * (1 - S), q = V * (1 - S * f), t = V * (1 - S * (1 - f));
+            float h = H * 6;
+            int sector = (int)Math.Floor(h);
+            float f = h - sector, p = V * (1 - S), q = V * (1 - S * f), t = V * (1 - S * (1 - f));
+            Color c;
             switch (sector)
             {
-                case 0: return new Color(V, t, p);
-                case 1: return new Color(q, V, p);
-                case 2: return new Color(p, V, t);
-                case 3: return new Color(p, q, V);
-                case 4: return new Color(t, p, V);
-                default: return new Color(V, p, q);
+                case 0: case 6: c = new Color(V, t, p); break;
+                case 1: c = new Color(q, V, p); break;
+                case 2: c = new Color(p, V, t); break;
+                case 3: c = new Color(p, q, V); break;
+                case 4: c = new Color(t, p, V); break;
+                case 5: case -1: c = new Color(V, p, q); break;
+                default: c = new Color(0, 0, 0); break;
             }
+            return new Color(Mathf.Clamp(c.r, 0, 1), Mathf.Clamp(c.g, 0, 1), Mathf.Clamp(c.b, 0, 1));
         }
 
         public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";

@@ -56,7 +56,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void EnemyBulletsLinesAndBeamsHurtThePlayer()
+    public void EnemyBulletsLinesBodiesAndBeamsHurtThePlayer()
     {
         World.Open("Game");
         Player player = World.Player.GetComponent<Player>();
@@ -70,11 +70,30 @@ public class EnemyTests
         Engine.Run(1f);
         Assert.Equal(8, player.health);
 
-        World.Spawn("NotGasterBraster", 0, 0).GetComponent<NotGasterBraster>().targetType = "Player";
+        // A BodyAttack enemy's charge through the player costs the damage of its body.
+        World.Enemy("BodyAttackEnemy", 0, 5);
+        Engine.Run(3f);
+        Assert.Equal(7, player.health);
+
+        // A beam reaches along its up alone: fired away from the player it leaves it unhurt.
+        World.Spawn("NotGasterBraster", 0, 1).GetComponent<NotGasterBraster>().targetType = "Player";
+        Engine.Run(1.3f);
+        Assert.Equal(7, player.health);
+        World.Spawn("NotGasterBraster", 0, -3).GetComponent<NotGasterBraster>().targetType = "Player";
         Engine.Run(0.9f);
-        Assert.Equal(8, player.health);
+        Assert.Equal(7, player.health);
         Engine.Run(0.4f);
-        Assert.True(player.health < 8);
+        Assert.True(player.health < 7);
+    }
+
+    [Fact]
+    public void DanmakuVolleysLeaveNoAimObjectsBehind()
+    {
+        World.Open("Game");
+        World.Enemy("CurveStrongDanmakuEnemy", 0, 2);
+        Engine.Run(3f);
+        Assert.True(World.Count("NormalBullet(Clone)") > 0);
+        Assert.Equal(0, World.Count("normalBullet") + World.Count("normalBullet(Clone)"));
     }
 
     [Fact]

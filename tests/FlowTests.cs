@@ -97,6 +97,21 @@ public class FlowTests
     }
 
     [Fact]
+    public void ALevelBoughtAfterEquippingIsTheLevelTheSlotFires()
+    {
+        World.Open("Game", cash: 500);
+        GameObject player = World.Player;
+        player.transform.position = GameObject.Find("Canvas/Start_Skill/Skills").transform.GetChild(3).position + new Vector3(1, 1);
+        Engine.Press(KeyCode.Space);
+        Engine.Press(KeyCode.LeftShift);
+        World.Find<GameBase>("GameController").StartGame();
+        World.MouseAt(0, 5);
+        Engine.Press(KeyCode.Alpha1);
+        Engine.Run(0.2f);
+        Assert.Equal(2, World.Count("NormalBullet(Clone)"));
+    }
+
+    [Fact]
     public void PhasesFollowPhaseTimeAndWavesSpendTheirBudget()
     {
         World.Open("Game");

@@ -31,6 +31,9 @@ public class PlayerTests
         Assert.Equal(1.5f, body.health);
         Engine.Run(1f);
         Assert.Equal(0, World.Count("Sword(Clone)"));
+
+        Engine.Hold(KeyCode.D, 3.5f);
+        Assert.Equal(19.95f - 0.5f - 0.5f, player.position.x, 0.01f);
     }
 
     [Fact]
@@ -52,7 +55,8 @@ public class PlayerTests
         {
             World.Open("Game");
             PlayerController controller = World.Player.GetComponent<PlayerController>();
-            controller.Skills[1] = new Skill { _Skill = kind, Params = new float[] { 2 } };
+            controller.Skills[1]._Skill = kind;
+            new SkillFactory().Create(kind).Params[0] = 2;
             GameObject enemy = World.Enemy("BodyAttackEnemy", 2.5f, 0).gameObject;
             enemy.GetComponent<TestEnemy>().movespeed = 0;
             ObjectBase body = enemy.GetComponentInChildren<ObjectBase>();
@@ -72,5 +76,22 @@ public class PlayerTests
             Engine.Run(1.5f);
             Assert.True(body.health < 100, kind.ToString());
         }
+    }
+
+    [Fact]
+    public void MagicBulletsWeaveAcrossTheAimAndHitAnEnemyFarAlongIt()
+    {
+        World.Open("Game");
+        PlayerController controller = World.Player.GetComponent<PlayerController>();
+        controller.Skills[0]._Skill = SkillFactory.SkillKind.ShotMagic1Bullet;
+        controller.SetSkills();
+        TestEnemy enemy = World.Enemy("BodyAttackEnemy", 8, 0);
+        enemy.movespeed = 0;
+        ObjectBase body = enemy.GetComponentInChildren<ObjectBase>();
+        body.health = 100;
+        World.MouseAt(8, 0);
+        Engine.Press(KeyCode.Alpha1);
+        Engine.Run(1.5f);
+        Assert.Equal(99, body.health);
     }
 }

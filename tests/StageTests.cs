@@ -22,11 +22,12 @@ public class StageTests
         Player player = World.Player.GetComponent<Player>();
         GameBase game = World.Find<GameBase>("GameController");
         player.health = 4;
-        game.PhaseTime = 0;
-        Engine.Frame();
+        game.StartGame();
+        game.PhaseTime = 0.05f;
+        Engine.Run(0.1f);
         Assert.Equal(10, player.health);
-        Assert.Equal(60, game.PhaseTime);
-        Engine.Frame();
+        Assert.Equal(2, game.difficulty);
+        Assert.Equal("Phase 2 - 1:00", World.Find<UI>("Canvas").Timer.text);
         Assert.Equal(0, Enemies);
     }
 
@@ -40,6 +41,8 @@ public class StageTests
         Assert.Equal(10, walls.wallSize.x, 0.01f);
         Assert.Equal(2, walls.wallSize.y, 0.01f);
         Assert.Equal(-5, walls.wallPostion.y, 0.01f);
+        Assert.Equal(5 - 0.5f - 0.5f, World.Player.transform.position.x, 0.01f);
+        Assert.Equal(-5, World.Player.transform.position.y, 0.01f);
         Engine.Run(1.6f);
         Assert.Equal(4, World.Count("NormalBullet(Clone)"));
     }
@@ -70,8 +73,16 @@ public class StageTests
         float y = line.position.y;
         Engine.Run(0.2f);
         Assert.True(line.position.y < y);
-        Engine.Run(70f);
+        float narrowest = 0;
+        for (int i = 0; i < 72 * 60; i++)
+        {
+            Engine.Frame();
+            foreach (GameObject beam in GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "NotGasterBraster(Clone)"))
+                narrowest = System.Math.Min(narrowest, beam.GetComponent<LineRenderer>().startWidth);
+        }
         Assert.True(World.Count("NotGasterBraster(Clone)") >= 5);
+        // Its beams take the prefab's bold, so none narrows below a width of 0.
+        Assert.Equal(0, narrowest);
     }
 
     [Fact]

@@ -18,6 +18,8 @@ static class World
     public static void Open(string scene, string stage = null, float cash = 0)
     {
         Engine.Reset();
+        // The factory's levels are static, so each world starts them afresh from its save, as a new run does.
+        ((System.Collections.IDictionary)typeof(SkillFactory).GetField("skills", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         Screen.width = 1920;
         Screen.height = 1080;

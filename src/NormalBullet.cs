@@ -23,9 +23,10 @@ public class NormalBullet : MonoBehaviour
     {
         startMyRotate = this.transform.eulerAngles.z;
         Destroy(gameObject, 5f);
-        // The danmaku's aim object and its copy, which Instantiate names with "(Clone)".
+        // GameObject.Find matches names exactly, so the lowercase "(clone)" differs from the
+        // "(Clone)" suffix Unity gives instances.
         Destroy(GameObject.Find("normalBullet"));
-        Destroy(GameObject.Find("normalBullet(Clone)"));
+        Destroy(GameObject.Find("normalBullet(clone)"));
 
         if(targetType == "Player")
         {

@@ -349,8 +349,8 @@ public class TestEnemy : MonoBehaviour
         nowState = "attacking";
         yield return new WaitForSeconds(1f);
         attackAudio.Play();
-        // Instantiating a new GameObject leaves two objects behind, the template and its copy, which
-        // the bullets' Start destroys; the copy is only used as a rotating aim.
+        // Instantiating a new GameObject leaves two objects behind, the template and its copy, and
+        // neither is destroyed; the copy is only used as a rotating aim.
         GameObject normalBulletGene = Instantiate(new GameObject("normalBullet"), this.transform.position, this.transform.rotation);
         // Ten shots 45 degrees apart wrap past 360, so the last two overlap the first two
         // directions.

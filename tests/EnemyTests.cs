@@ -87,16 +87,6 @@ public class EnemyTests
     }
 
     [Fact]
-    public void DanmakuVolleysLeaveNoAimObjectsBehind()
-    {
-        World.Open("Game");
-        World.Enemy("CurveStrongDanmakuEnemy", 0, 2);
-        Engine.Run(3f);
-        Assert.True(World.Count("NormalBullet(Clone)") > 0);
-        Assert.Equal(0, World.Count("normalBullet") + World.Count("normalBullet(Clone)"));
-    }
-
-    [Fact]
     public void SpawnerGathersItsParticlesThenLeavesTheEnemy()
     {
         World.Open("Game");

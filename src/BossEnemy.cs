@@ -36,11 +36,11 @@ public class BossEnemy : MonoBehaviour
         // overlapping attacks.
         for (int i = 0; i <= 5; i++)
         {
-            // Random.Range with ints excludes the max, so the gap index is 0..3 and the fifth lane
-            // (index 4) is never the gap.
-            StartCoroutine(Attack01(Random.Range(0, 4), 5));
+            // Random.Range with ints excludes the max, so the gap index is any of the five lanes,
+            // 0..4.
+            StartCoroutine(Attack01(Random.Range(0, 5), 5));
             yield return new WaitForSeconds(0.75f);
-            StartCoroutine(Attack02(Random.Range(0, 4), 5));
+            StartCoroutine(Attack02(Random.Range(0, 5), 5));
             yield return new WaitForSeconds(0.75f);
         }
 
@@ -65,7 +65,7 @@ public class BossEnemy : MonoBehaviour
         wallSizeController.StartCoroutine(wallSizeController.Deformation(new Vector2(0, 0), new Vector2(10, 10), 2));
 
         yield return new WaitForSeconds(1);
-        // Each ring takes about 73 × 0.05 s ≈ 3.6 s, so rings started 2 s apart overlap.
+        // Each ring takes about 72 × 0.05 s ≈ 3.6 s, so rings started 2 s apart overlap.
         StartCoroutine(Attack06(72));
         yield return new WaitForSeconds(2);
         StartCoroutine(Attack06(72));
@@ -223,17 +223,17 @@ public class BossEnemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Fires a ring of repetitions + 1 bullets that start 15 units out from the origin and travel
+    /// Fires a ring of repetitions bullets that start 15 units out from the origin and travel
     /// inward.
     /// </summary>
     IEnumerator Attack06(int repetitions)
     {
-        // Instantiate clones a new GameObject, so two "BulletGene" objects stay in the scene;
-        // neither is destroyed here.
+        // Instantiate clones a new GameObject, so two "BulletGene" objects are made; both are
+        // destroyed when the ring is done, the template found by its name.
         GameObject generater = Instantiate(new GameObject("BulletGene"), new Vector2(0, 0), Quaternion.identity);
         List<GameObject> bullets = new List<GameObject>();
 
-        for (int i = 0; i <= repetitions; i++)
+        for (int i = 0; i < repetitions; i++)
         {
 
             bullets.Add(Instantiate(normalBullet, generater.transform.position, new Quaternion(0, 0, 0, 0)));
@@ -246,10 +246,12 @@ public class BossEnemy : MonoBehaviour
             bullets[i].GetComponent<NormalBullet>().speed = new Vector2(0, -0.04f);
             bullets[i].GetComponent<NormalBullet>().targetType = "Player";
             Destroy(bullets[i], 6);
-            // Integer division: 360 / 72 = 5°, so 73 shots cover 365° and the first angle repeats.
+            // Integer division: 360 / 72 = 5°, so 72 shots close the ring.
             generater.transform.Rotate(0, 0, 360 / repetitions);
             yield return new WaitForSeconds(0.05f);
         }
+        Destroy(generater);
+        Destroy(GameObject.Find("BulletGene"));
 
 
     }
@@ -335,12 +337,13 @@ public class BossEnemy : MonoBehaviour
 
             yield return new WaitForSeconds(0.1f);
         }
+        Destroy(bulletsGenerator1);
+        Destroy(bulletsGenerator2);
 
     }
 
     /// <summary>
-    /// Each step fires five elongated bullets 90° apart, so the first and fifth overlap; the
-    /// pattern then advances 16°.
+    /// Each step fires four elongated bullets 90° apart, a cross; the pattern then advances 16°.
     /// </summary>
     IEnumerator Attack09(int repetitions)
     {
@@ -351,7 +354,7 @@ public class BossEnemy : MonoBehaviour
 
         for (int i = 0; i <= repetitions; i++)
         {
-            for (int j = 0; j <= 4; j++)
+            for (int j = 0; j <= 3; j++)
             {
                 bullets.Add(Instantiate(elongatedBullet, bulletGenerator.transform.position, bulletGenerator.transform.rotation));
                 // Reads NormalBullet from the elongated prefab, so that prefab must carry a
@@ -365,6 +368,7 @@ public class BossEnemy : MonoBehaviour
             bulletGenerator.transform.Rotate(0, 0, 16);
             yield return new WaitForSeconds(0.1f);
         }
+        Destroy(bulletGenerator);
 
     }
 }

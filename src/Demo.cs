@@ -4,8 +4,9 @@ public class DEMO : PhaseBase//親>>継承元,各フェーズの完全な雛形�
 {
     protected override void _Start()
     {
-        // The colour arguments are passed as is to HSVToRGB, which expects values from 0 to 1.
-        ApplyEnvironment(new GameBase.Environments(Color.HSVToRGB(180, 16, 100), Color.HSVToRGB(210, 10, 8)), 1f);
+        // Hue in degrees, saturation and value in percent, each scaled to the 0 to 1 that HSVToRGB
+        // takes.
+        ApplyEnvironment(new GameBase.Environments(Color.HSVToRGB(180 / 360f, 16 / 100f, 100 / 100f), Color.HSVToRGB(210 / 360f, 10 / 100f, 8 / 100f)), 1f);
     }
     protected override void _Update()
     {

@@ -47,11 +47,11 @@ public class MiddleBossPhase001 : PhaseBase
         // apart, so the loop takes 18 s. The sweeps are not awaited, so one can overlap the next.
         for (int i = 0; i <= 5; i++)
         {
-            // Random.Range with int arguments excludes the upper bound, so the gap index is 0..3.
-            // Index 4, the last bullet of the five, is never the gap.
-            StartCoroutine(Attack01(Random.Range(0, 4), 5));
+            // Random.Range with int arguments excludes the upper bound, so the gap index is 0..4,
+            // any of the five bullets.
+            StartCoroutine(Attack01(Random.Range(0, 5), 5));
             yield return new WaitForSeconds(1.5f);
-            StartCoroutine(Attack02(Random.Range(0, 4), 5));
+            StartCoroutine(Attack02(Random.Range(0, 5), 5));
             yield return new WaitForSeconds(1.5f);
         }
 
@@ -333,6 +333,8 @@ public class MiddleBossPhase001 : PhaseBase
 
             yield return new WaitForSeconds(0.1f);
         }
+        Destroy(bulletsGeneratorR);
+        Destroy(bulletsGeneratorL);
     }
 
     private IEnumerator Attack09(int repetitions)
@@ -343,9 +345,9 @@ public class MiddleBossPhase001 : PhaseBase
 
         for (int i = 0; i <= repetitions; i++)
         {
-            // Five shots 90° apart: the fifth repeats the first direction, since 4 × 90 = 360. The
-            // extra 19° per burst makes the cross spin.
-            for (int j = 0; j <= 4; j++)
+            // Four shots 90° apart make a cross, since 4 × 90 = 360. The extra 19° per burst makes
+            // the cross spin.
+            for (int j = 0; j <= 3; j++)
             {
                 bullets.Add(Instantiate(elongatedBullet,
                 bulletsGenerator.transform.position,
@@ -358,6 +360,7 @@ public class MiddleBossPhase001 : PhaseBase
 
             yield return new WaitForSeconds(0.2f);
         }
+        Destroy(bulletsGenerator);
     }
 
     private IEnumerator CurveStrongDanmaku()

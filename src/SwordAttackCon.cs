@@ -37,14 +37,14 @@ public class SwordAttackCon : MonoBehaviour
                     StartCoroutine("FirstSword");
                     break;
                 case 1:
-                    // Passing a fresh enumerator stops nothing, since it is not the running
-                    // instance.
-                    StopCoroutine(FirstSword());
+                    // Stopped by the name it was started with, so its Destroy of the parent does
+                    // not cut the combo short.
+                    StopCoroutine("FirstSword");
 
                     StartCoroutine("SecondSword");
                     break;
                 case 2:
-                    StopCoroutine(SecondSword());
+                    StopCoroutine("SecondSword");
 
                     StartCoroutine("ThirdSword");
                     break;

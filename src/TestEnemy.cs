@@ -313,7 +313,8 @@ public class TestEnemy : MonoBehaviour
         yield return StartCoroutine("RotateToPlayer");
         yield return new WaitForSeconds(0.25f);
 
-        // This object is created on every attack and never destroyed or used afterwards.
+        // This object is created on every attack and not used afterwards; it is destroyed when the
+        // attack ends.
         GameObject fixedPlayerPos = new GameObject("fixedPlayerPos");
         fixedPlayerPos.transform.position = targetPlayer.transform.position;
 
@@ -335,6 +336,7 @@ public class TestEnemy : MonoBehaviour
 
             yield return new WaitForSeconds(0.2f);
         }
+        Destroy(fixedPlayerPos);
         yield return new WaitForSeconds(1f);
         nowState = "moving";
 
@@ -349,8 +351,9 @@ public class TestEnemy : MonoBehaviour
         nowState = "attacking";
         yield return new WaitForSeconds(1f);
         attackAudio.Play();
-        // Instantiating a new GameObject leaves two objects behind, the template and its copy, and
-        // neither is destroyed; the copy is only used as a rotating aim.
+        // Instantiating a new GameObject makes two objects, the template and its copy: the bullets'
+        // Start destroys the template by its name, and the copy, only used as a rotating aim, is
+        // destroyed after the shots.
         GameObject normalBulletGene = Instantiate(new GameObject("normalBullet"), this.transform.position, this.transform.rotation);
         // Ten shots 45 degrees apart wrap past 360, so the last two overlap the first two
         // directions.
@@ -361,6 +364,7 @@ public class TestEnemy : MonoBehaviour
             newNormalBullet.targetType = "Player";
             newNormalBullet.waitTime = 0;
         }
+        Destroy(normalBulletGene);
         yield return new WaitForSeconds(0.5f);
 
         nowState = "moving";
@@ -383,6 +387,7 @@ public class TestEnemy : MonoBehaviour
             NormalBullet newNormalBullet = Instantiate(normalBulletPrefab, normalBulletGene.transform.position, normalBulletGene.transform.rotation).GetComponent<NormalBullet>();
             newNormalBullet.targetType = "Player";
         }
+        Destroy(normalBulletGene);
         yield return new WaitForSeconds(0.5f);
 
         nowState = "moving";
@@ -414,6 +419,7 @@ public class TestEnemy : MonoBehaviour
             newNormalBullet.rotateSpeed = -30;
             newNormalBullet.targetType = "Player";
         }
+        Destroy(normalBulletGene);
 
         yield return new WaitForSeconds(2f);
 

@@ -21,7 +21,7 @@ public class UISkillItem : MonoBehaviour
             transform.GetChild(1).gameObject.SetActive(true);
             transform.GetChild(2).gameObject.SetActive(true);
             transform.GetChild(2).GetComponent<TMPro.TextMeshProUGUI>().text =price.ToString();
-            // Child 3 onward are level marks; locked items show strengthenLevel - 1 of them, e.g.
+            // Child 3 onward are level marks; this loop lights strengthenLevel - 1 of them, e.g.
             // level 3 lights children 3 and 4.
             for (int i = 3; i < new SaveManager().Load().skillData[(int)skill-1].strengthenLevel + 2; i++)
             {
@@ -39,9 +39,9 @@ public class UISkillItem : MonoBehaviour
         pl = GameObject.Find("Player");
         Debug.Log(new SaveManager().Load().skillData.Length.ToString() + "," + skill.ToString() + "," + ((int)skill - 1).ToString());
         Debug.Log(new SaveManager().Load().skillData[(int)skill-1].strengthenLevel);
-        // This runs for locked and unlocked items alike, lighting children 2 to strengthenLevel +
-        // 1, so a locked item with level above zero also turns child 2 on again.
-        for (int i =2;i< new SaveManager().Load().skillData[(int)skill-1].strengthenLevel+2; i++)
+        // This runs for locked and unlocked items alike, lighting the level marks, children 3 to
+        // strengthenLevel + 2, as raising a level does; child 2, the price, stays as set above.
+        for (int i =3;i< new SaveManager().Load().skillData[(int)skill-1].strengthenLevel+3; i++)
         {
             Debug.Log(i);
             transform.GetChild(i).gameObject.SetActive(true);
@@ -184,8 +184,8 @@ public class UISkillItem : MonoBehaviour
             transform.GetChild(0).gameObject.SetActive(false);
             transform.GetChild(1).gameObject.SetActive(false);
             transform.GetChild(2).gameObject.SetActive(false);
-            // Level marks start at child 2 here, one earlier than in the locked branch of Start.
-            for (int i = 2; i < new SaveManager().Load().skillData[(int)skill - 1].strengthenLevel + 2; i++)
+            // Level marks are children 3 to strengthenLevel + 2, after the hidden price in child 2.
+            for (int i = 3; i < new SaveManager().Load().skillData[(int)skill - 1].strengthenLevel + 3; i++)
             {
                 Debug.Log(i);
                 transform.GetChild(i).gameObject.SetActive(true);

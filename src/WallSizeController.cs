@@ -45,7 +45,7 @@ public class WallSizeController : MonoBehaviour
         // at 2/t.
         wallsInfos[0].rb2D.velocity = new Vector2(pos.x - wallsInfos[0].startMyPos.x, size.y / 2 + pos.y - wallsInfos[0].startMyPos.y) / t;
         wallsInfos[1].rb2D.velocity = new Vector2(size.x / 2 + pos.x - wallsInfos[1].startMyPos.x, pos.y - wallsInfos[1].startMyPos.y) / t;
-        wallsInfos[2].rb2D.velocity = new Vector2(pos.x - wallsInfos[0].startMyPos.x, -size.y / 2 + pos.y - wallsInfos[2].startMyPos.y) / t;
+        wallsInfos[2].rb2D.velocity = new Vector2(pos.x - wallsInfos[2].startMyPos.x, -size.y / 2 + pos.y - wallsInfos[2].startMyPos.y) / t;
         wallsInfos[3].rb2D.velocity = new Vector2(-size.x / 2 + pos.x - wallsInfos[3].startMyPos.x, pos.y - wallsInfos[3].startMyPos.y) / t;
 
         float finishTimer = 0;
@@ -53,10 +53,10 @@ public class WallSizeController : MonoBehaviour
         // values set after the loop fix that.
         while (finishTimer <= t)
         {
-            walls[0].transform.GetChild(0).localScale = new Vector2(wallsInfos[0].startMyScale.x + (size.x - wallsInfos[0].startMyScale.x) * finishTimer / t-bold, bold);
-            walls[1].transform.GetChild(0).localScale = new Vector2(bold, wallsInfos[1].startMyScale.y + (size.y - wallsInfos[1].startMyScale.y) * finishTimer / t +bold);
-            walls[2].transform.GetChild(0).localScale = new Vector2(wallsInfos[2].startMyScale.x + (size.x - wallsInfos[2].startMyScale.x) * finishTimer / t-bold, bold);
-            walls[3].transform.GetChild(0).localScale = new Vector2(bold, wallsInfos[3].startMyScale.y + (size.y - wallsInfos[3].startMyScale.y) * finishTimer / t+bold);
+            walls[0].transform.GetChild(0).localScale = new Vector2(wallsInfos[0].startMyScale.x + (size.x - bold - wallsInfos[0].startMyScale.x) * finishTimer / t, bold);
+            walls[1].transform.GetChild(0).localScale = new Vector2(bold, wallsInfos[1].startMyScale.y + (size.y + bold - wallsInfos[1].startMyScale.y) * finishTimer / t);
+            walls[2].transform.GetChild(0).localScale = new Vector2(wallsInfos[2].startMyScale.x + (size.x - bold - wallsInfos[2].startMyScale.x) * finishTimer / t, bold);
+            walls[3].transform.GetChild(0).localScale = new Vector2(bold, wallsInfos[3].startMyScale.y + (size.y + bold - wallsInfos[3].startMyScale.y) * finishTimer / t);
             Debug.Log(wallsInfos[3].rb2D.velocity.x.ToString()+","+ walls[3].transform.localPosition.x.ToString());
             finishTimer += Time.deltaTime;
             yield return new WaitForEndOfFrame();

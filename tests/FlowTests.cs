@@ -94,6 +94,14 @@ public class FlowTests
         Assert.Equal(1, save.skillData[0].strengthenLevel);
         Assert.Equal(0, save.skillData[2].enabled);
         Assert.True(items.GetChild(0).GetComponent<AudioSource>().isPlaying);
+
+        // Loaded again, the unlocked item hides its price (child 2) and shows its level mark.
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Game");
+        Engine.Frame();
+        Engine.Frame();
+        Transform item = GameObject.Find("Canvas/Start_Skill/Skills").transform.GetChild(0);
+        Assert.False(item.GetChild(2).gameObject.activeSelf);
+        Assert.True(item.GetChild(3).gameObject.activeSelf);
     }
 
     [Fact]

@@ -107,11 +107,16 @@ public class StageTests
     }
 
     [Fact]
-    public void DemoLogsASecondApart()
+    public void DemoLogsASecondApartAndFadesToItsColours()
     {
         Assert.Contains("a", World.Logged(() => World.Open("Game", "DEMO")));
+        World.Find<GameBase>("GameController").StartGame();
         Assert.DoesNotContain("i", World.Logged(() => Engine.Run(0.9f)));
         Assert.Contains("i", World.Logged(() => Engine.Run(0.2f)));
+        // Hue 180°, saturation 16 % and value 100 %: a pale cyan light.
+        Color light = GameObject.Find("WorldLight").GetComponent<UnityEngine.Rendering.Universal.Light2D>().color;
+        Assert.Equal(0.84f, light.r, 0.01f);
+        Assert.Equal(1, light.b, 0.01f);
     }
 
     [Fact]

@@ -23,7 +23,7 @@ public class SwordAttack : MonoBehaviour
 
     private void Start()
     {
-        ((MonoBehaviour)this).StartCoroutine("FirstSword");
+        StartCoroutine("FirstSword");
     }
 
     public void Attack()
@@ -38,17 +38,17 @@ public class SwordAttack : MonoBehaviour
         switch (combo)
         {
             case 0:
-                ((MonoBehaviour)this).StartCoroutine("FirstSword");
+                StartCoroutine("FirstSword");
                 break;
             // StopAllCoroutines cancels the previous step's pending Destroy so the combo can
             // continue on this object.
             case 1:
-                ((MonoBehaviour)this).StopAllCoroutines();
-                ((MonoBehaviour)this).StartCoroutine("SecondSword");
+                StopAllCoroutines();
+                StartCoroutine("SecondSword");
                 break;
             case 2:
-                ((MonoBehaviour)this).StopAllCoroutines();
-                ((MonoBehaviour)this).StartCoroutine("ThirdSword");
+                StopAllCoroutines();
+                StartCoroutine("ThirdSword");
                 break;
         }
     }
@@ -56,13 +56,13 @@ public class SwordAttack : MonoBehaviour
     private IEnumerator FirstSword()
     {
         float time = 0f;
-        ((MonoBehaviour)this).gameObject.GetComponent<PolygonCollider2D>().enabled = true;
+        gameObject.GetComponent<PolygonCollider2D>().enabled = true;
         // Advanced at swing start, so the next Attack picks the following step.
         combo++;
         swordTrail.Clear();
-        Vector3 startMyRotate = ((Component)this).transform.eulerAngles;
+        Vector3 startMyRotate = transform.eulerAngles;
         attacking = true;
-        ((Renderer)swordTrail).enabled = true;
+        swordTrail.enabled = true;
         firstSlash.Play();
         // About 0.1 s of frames; the last sample can pass 0.1, so the eased angle may overshoot
         // slightly.
@@ -73,21 +73,21 @@ public class SwordAttack : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
 
-        ((MonoBehaviour)this).gameObject.GetComponent<PolygonCollider2D>().enabled = false;
+        gameObject.GetComponent<PolygonCollider2D>().enabled = false;
         attacking = false;
         yield return new WaitForSeconds(0.5f);
-        ((Renderer)swordTrail).enabled = false;
-        Object.Destroy(((Component)((Component)this).transform.parent).gameObject);
+        swordTrail.enabled = false;
+        Object.Destroy(transform.parent.gameObject);
     }
 
     private IEnumerator SecondSword()
     {
         float time = 0f;
-        ((MonoBehaviour)this).gameObject.GetComponent<PolygonCollider2D>().enabled = true;
+        gameObject.GetComponent<PolygonCollider2D>().enabled = true;
         combo++;
-        Vector3 startMyRotate = ((Component)this).transform.eulerAngles;
+        Vector3 startMyRotate = transform.eulerAngles;
         attacking = true;
-        ((Renderer)swordTrail).enabled = true;
+        swordTrail.enabled = true;
         firstSlash.Play();
         while (time <= 0.1f)
         {
@@ -97,22 +97,22 @@ public class SwordAttack : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
 
-        ((MonoBehaviour)this).gameObject.GetComponent<PolygonCollider2D>().enabled = false;
+        gameObject.GetComponent<PolygonCollider2D>().enabled = false;
         attacking = false;
         yield return new WaitForSeconds(0.5f);
-        ((Renderer)swordTrail).enabled = false;
-        Object.Destroy(((Component)((Component)this).transform.parent).gameObject);
+        swordTrail.enabled = false;
+        Object.Destroy(transform.parent.gameObject);
     }
 
     private IEnumerator ThirdSword()
     {
         float time = 0f;
-        ((MonoBehaviour)this).gameObject.GetComponent<CircleCollider2D>().enabled = true;
+        gameObject.GetComponent<CircleCollider2D>().enabled = true;
         // Last step resets to 0, so a later Attack would restart at the first slash.
         combo = 0;
-        Vector3 startMyRotate = ((Component)this).transform.eulerAngles;
+        Vector3 startMyRotate = transform.eulerAngles;
         attacking = true;
-        ((Renderer)swordTrail).enabled = true;
+        swordTrail.enabled = true;
         rotalySlash.Play();
         while (time <= 0.1f)
         {
@@ -121,20 +121,20 @@ public class SwordAttack : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
 
-        ((MonoBehaviour)this).gameObject.GetComponent<CircleCollider2D>().enabled = false;
+        gameObject.GetComponent<CircleCollider2D>().enabled = false;
         attacking = false;
         // Timed destroy is queued before the wait, so StopAllCoroutines from a new Attack cannot
         // cancel it.
-        Object.Destroy(((Component)((Component)this).transform.parent).gameObject, 1f);
+        Object.Destroy(transform.parent.gameObject, 1f);
         yield return new WaitForSeconds(1f);
-        ((Renderer)swordTrail).enabled = false;
+        swordTrail.enabled = false;
     }
 
     private void OnTriggerEnter2D(Collider2D collider2D)
     {
         // Needs both an ObjectBase on the hit collider and a parent tagged Enemy; a collider with
         // no parent would throw here.
-        if (((Component)collider2D).gameObject.GetComponent<ObjectBase>() != null && ((Component)((Component)collider2D).transform.parent).gameObject.CompareTag("Enemy"))
+        if (collider2D.gameObject.GetComponent<ObjectBase>() != null && collider2D.transform.parent.gameObject.CompareTag("Enemy"))
         {
             collider2D.gameObject.GetComponent<ObjectBase>().Hurt(0.5f);
         }

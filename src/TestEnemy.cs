@@ -208,27 +208,26 @@ public class TestEnemy : MonoBehaviour
         {
             if (nowState == "moving")
             {
-                Transform thisTransform = transform;
                 nowState = "moving";
 
                 //プレイヤーの方向を察知
                 float minAngleToTarget =
                  Vector2.SignedAngle(
-                     new Vector2((float)Math.Cos((thisTransform.localEulerAngles.z - 90) * Mathf.Deg2Rad), (float)Math.Sin((thisTransform.localEulerAngles.z - 90) * Mathf.Deg2Rad))
-                     , (thisTransform.position - targetPlayer.transform.position).normalized
+                     new Vector2((float)Math.Cos((transform.localEulerAngles.z - 90) * Mathf.Deg2Rad), (float)Math.Sin((transform.localEulerAngles.z - 90) * Mathf.Deg2Rad))
+                     , (transform.position - targetPlayer.transform.position).normalized
                      );
 
 
                 //回転処理
-                thisTransform.Rotate(0, 0, Mathf.Clamp(minAngleToTarget, -1, 1) * rotateSpeed * Time.deltaTime);
+                transform.Rotate(0, 0, Mathf.Clamp(minAngleToTarget, -1, 1) * rotateSpeed * Time.deltaTime);
                 //それぞれ追いかけるか退くか
                 if (Vector2.Distance(transform.position, targetPlayer.transform.position) >= atackStartRadius)
                 {
-                    thisTransform.Translate(0, movespeed * Time.deltaTime, 0);
+                    transform.Translate(0, movespeed * Time.deltaTime, 0);
                 }
                 else
                 {
-                    thisTransform.Translate(0, -movespeed * Time.deltaTime, 0);
+                    transform.Translate(0, -movespeed * Time.deltaTime, 0);
 
                     Debug.Log("BackBack");
                 }

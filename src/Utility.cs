@@ -7,14 +7,12 @@ public class Utility
     /// <param name="sig">標準偏差</param>
     public static float NormalRand(float sig,float range)
     {
-        System.Random rnd = normalRandom;
-
         double rndNormal;
         do
         {
             // This is a Box-Muller normal draw. Draws outside plus or minus range are redrawn, so
             // range must be positive.
-            rndNormal = sig * System.Math.Sqrt(-2 * System.Math.Log(rnd.NextDouble())) * System.Math.Cos(2 * System.Math.PI * rnd.NextDouble());
+            rndNormal = sig * System.Math.Sqrt(-2 * System.Math.Log(normalRandom.NextDouble())) * System.Math.Cos(2 * System.Math.PI * normalRandom.NextDouble());
         }
         while (range < rndNormal || rndNormal < -range);
         return (float)rndNormal;

@@ -8,7 +8,7 @@ using UnityEngine;
 public class NotGasterBraster : MonoBehaviour
 {
     private BoxCollider2D boxCollider2D;
-    private LineRenderer beeeam;
+    private LineRenderer beam;
     public float thick = 1.5f;
     public float shirinkSpeed = 0.005f;
 
@@ -29,28 +29,28 @@ public class NotGasterBraster : MonoBehaviour
 
     void Update()
     {
-        // Collider width follows the drawn beam each frame; beeeam is set only inside the
+        // Collider width follows the drawn beam each frame; beam is set only inside the
         // coroutine, and stays null until it has first run.
-        boxCollider2D.size = new Vector2(beeeam.startWidth, 100f);
+        boxCollider2D.size = new Vector2(beam.startWidth, 100f);
     }
 
     IEnumerator NotGasterBrasterCon()
     {
-        beeeam = gameObject.GetComponent<LineRenderer>();
+        beam = gameObject.GetComponent<LineRenderer>();
 
-        beeeam.startWidth = 0.6f;
-        beeeam.endWidth = 0.6f;
+        beam.startWidth = 0.6f;
+        beam.endWidth = 0.6f;
 
         for (float time = 0; time <= 0.25f; time += Time.deltaTime)
         {
             // 0.6 minus 2.4 per second reaches zero at 0.25 seconds.
-            beeeam.startWidth = (-time) * 2.4f + 0.6f;
-            beeeam.endWidth = (-time) * 2.4f + 0.6f;
+            beam.startWidth = (-time) * 2.4f + 0.6f;
+            beam.endWidth = (-time) * 2.4f + 0.6f;
             yield return new WaitForEndOfFrame();
         }
 
-        beeeam.startWidth = 0;
-        beeeam.endWidth = 0;
+        beam.startWidth = 0;
+        beam.endWidth = 0;
         if (targetType == "Player")
         {
             gameObject.GetComponent<LineRenderer>().startColor = enemyColor;
@@ -70,8 +70,8 @@ public class NotGasterBraster : MonoBehaviour
         for (float time = 0; time <= 0.05f; time += Time.deltaTime)
         {
             // Grows at 20 per second, about 1 unit wide after 0.05 seconds.
-            beeeam.startWidth = time * 20;
-            beeeam.endWidth = time * 20;
+            beam.startWidth = time * 20;
+            beam.endWidth = time * 20;
             yield return null;
         }
 
@@ -79,12 +79,12 @@ public class NotGasterBraster : MonoBehaviour
         {
             // Shrinks by 1 per second from bold; a bold under 1 goes negative before the loop
             // ends.
-            beeeam.startWidth = -time + bold;
-            beeeam.endWidth = -time + bold;
+            beam.startWidth = -time + bold;
+            beam.endWidth = -time + bold;
             yield return null;
         }
 
-        Destroy(this.beeeam.gameObject); 
+        Destroy(this.beam.gameObject); 
 
         yield return new WaitForSeconds(1f);
     }

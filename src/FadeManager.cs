@@ -10,8 +10,8 @@ public class FadeManager : MonoBehaviour
 {
     private bool? FadeSwitch;
     private float alpha;
-    private float fadeInSpeed = 1f;
-    private float fadeOutSpeed = 1f;
+    private float fadeInTime = 1f;
+    private float fadeOutTime = 1f;
     private string sceneName;
 
 
@@ -24,8 +24,8 @@ public class FadeManager : MonoBehaviour
         DontDestroyOnLoad(this);//このオブジェクトが消されんように
         FadeSwitch = true;
 
-        fadeOutSpeed = fadeout;
-        fadeInSpeed = fadein;
+        fadeOutTime = fadeout;
+        fadeInTime = fadein;
         sceneName = sceneN;
 
 
@@ -34,7 +34,7 @@ public class FadeManager : MonoBehaviour
     {
         if (FadeSwitch == true)
         {
-            alpha += Time.deltaTime / fadeOutSpeed; //かかる時間で割ることによって舐めらかな効果
+            alpha += Time.deltaTime / fadeOutTime; //かかる時間で割ることによって舐めらかな効果
             if (alpha >= 1f)
             {
                 alpha = 1f;
@@ -50,7 +50,7 @@ public class FadeManager : MonoBehaviour
         }
         else if (FadeSwitch == false)
         {
-            alpha -= Time.deltaTime / fadeInSpeed;
+            alpha -= Time.deltaTime / fadeInTime;
 
             if (alpha <= 0f)
             {

@@ -238,14 +238,14 @@ public class GameBase : MonoBehaviour
     private void NextPhase()
     {
         PhaseTime = PhaseTimer;
-        StartCoroutine(SE());
+        StartCoroutine(SpawnWaves());
     }
 
     /// <summary>
     /// Each phase spawns five waves, the first after 4 s and then one every 10 s, the last at 44 s
     /// of the 60 s phase.
     /// </summary>
-    IEnumerator SE()
+    IEnumerator SpawnWaves()
     {
         yield return new WaitForSeconds(4);
         for (int i = 0; i < 5; i++)
@@ -262,8 +262,8 @@ public class GameBase : MonoBehaviour
         {
             // Weight falls with the square of the level gap: 125 - (5·gap)². A gap of 0 gives 125,
             // 1 gives 100, 2 gives 25, and 3 or more gives 0.
-            var xe = Mathf.Abs((int)(System.Math.Pow((Enemies[i].Level - difficulty) * 5, 2)));
-            spawnWeight[i] = xe < 125 ? 125 - xe : 0;
+            var falloff = Mathf.Abs((int)(System.Math.Pow((Enemies[i].Level - difficulty) * 5, 2)));
+            spawnWeight[i] = falloff < 125 ? 125 - falloff : 0;
         }
     }
 

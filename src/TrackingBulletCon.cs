@@ -68,17 +68,17 @@ public class TrackingBulletCon : MonoBehaviour
                 Vector3 targetPos = targetObject.transform.position;
 
                 // Local angle minus 90 degrees gives the unit vector used as the facing direction.
-                float myVector = (this.transform.localEulerAngles.z - 90) * Mathf.Deg2Rad; // 度数法→弧度法
+                float myAngle = (this.transform.localEulerAngles.z - 90) * Mathf.Deg2Rad; // 度数法→弧度法
 
-                Vector2 myVectorPi = new Vector2(Mathf.Cos(myVector), Mathf.Sin(myVector));
+                Vector2 myDirection = new Vector2(Mathf.Cos(myAngle), Mathf.Sin(myAngle));
 
                 // Signed angle to the direction from target toward self; only its sign matters
                 // after clamping.
-                var cross = Vector2.SignedAngle(myVectorPi, (myPos - targetPos).normalized);
+                var angleToTarget = Vector2.SignedAngle(myDirection, (myPos - targetPos).normalized);
 
                 // Clamping to ±1 makes turning rotateSpeed degrees per second once the error
                 // exceeds 1 degree.
-                this.transform.Rotate(0f, 0f, Mathf.Clamp(cross, -1f, 1f) * rotateSpeed * Time.deltaTime);
+                this.transform.Rotate(0f, 0f, Mathf.Clamp(angleToTarget, -1f, 1f) * rotateSpeed * Time.deltaTime);
             }
         }
 

@@ -165,9 +165,9 @@ public class UISkillItem : MonoBehaviour
     /// <summary>
     /// strengthen is not read; the level marks come from the save instead.
     /// </summary>
-    public void Unlocked(bool _ulock,int strengthen)
+    public void Unlocked(bool unlock,int strengthen)
     {
-        unlocked = _ulock;
+        unlocked = unlock;
         if (!unlocked)
         {
             // Locked items are dimmed to 20 percent brightness and show children 0 to 2, with

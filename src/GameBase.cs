@@ -251,7 +251,7 @@ public class GameBase : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             SpawnEnemy();
-            yield return new WaitForSeconds(60 / 6);
+            yield return new WaitForSeconds(PhaseTimer / 6);
         }
     }
 
